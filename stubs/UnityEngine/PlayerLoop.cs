@@ -1,0 +1,249 @@
+// Stand-in for the game engine's player loop: it runs the behaviours of the scene frame by frame, as
+// the engine's player does (Start, Update, coroutines, LateUpdate, OnGUI, camera render), and
+// quits on Application.Quit. The host program (or a test) builds the scene and drives it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+
+namespace UnityEngine
+{
+	public static class PlayerLoop
+	{
+		private class Routine
+		{
+			public MonoBehaviour owner;
+			public IEnumerator body;
+			public int resumeFrame;
+		}
+
+		private const BindingFlags MESSAGE_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		private static readonly HashSet<MonoBehaviour> sStarted = new HashSet<MonoBehaviour>();
+		private static readonly List<Routine> sRoutines = new List<Routine>();
+		private static readonly Stopwatch sClock = new Stopwatch();
+		internal static bool mQuitRequested;
+		private static bool sQuit;
+		private static int sFrame;
+
+		/// <summary>
+		/// The screen's pixels, bottom row first, as the last render left them.
+		/// </summary>
+		public static int[] ScreenPixels { get; private set; } = new int[0];
+
+		/// <summary>
+		/// Frames run since the scene was reset.
+		/// </summary>
+		public static int frameCount { get { return sFrame; } }
+
+		/// <summary>
+		/// True once Application.Quit has ended the loop and OnApplicationQuit has run.
+		/// </summary>
+		public static bool hasQuit { get { return sQuit; } }
+
+		/// <summary>
+		/// Empties the scene and the loop's state, for a new scene on a screen of the given size.
+		/// </summary>
+		public static void Reset(int screenWidth, int screenHeight)
+		{
+			GameObject.sScene.Clear();
+			sStarted.Clear();
+			sRoutines.Clear();
+			mQuitRequested = false;
+			sQuit = false;
+			sFrame = 0;
+			Screen.Reset(screenWidth, screenHeight);
+			ScreenPixels = new int[screenWidth * screenHeight];
+			Input.Reset();
+			GUI.Reset();
+			GUI.tooltip = string.Empty;
+			sClock.Reset();
+		}
+
+		/// <summary>
+		/// Runs frames until Application.Quit, at about 60 frames a second.
+		/// </summary>
+		public static void Run()
+		{
+			while (Frame())
+			{
+				Thread.Sleep(15);
+			}
+		}
+
+		/// <summary>
+		/// Runs one frame; false once the player has quit.
+		/// </summary>
+		public static bool Frame()
+		{
+			if (sQuit)
+			{
+				return false;
+			}
+			Screen.ApplyPendingResolution();
+			if (ScreenPixels.Length != Screen.width * Screen.height)
+			{
+				ScreenPixels = new int[Screen.width * Screen.height];
+			}
+			Time.deltaTime = sClock.IsRunning ? (float)sClock.Elapsed.TotalSeconds : 0.02f;
+			sClock.Restart();
+
+			List<MonoBehaviour> lBehaviours = ActiveBehaviours();
+			foreach (MonoBehaviour lBehaviour in lBehaviours)
+			{
+				if (sStarted.Add(lBehaviour))
+				{
+					Send(lBehaviour, "Start");
+				}
+			}
+			foreach (MonoBehaviour lBehaviour in lBehaviours)
+			{
+				Send(lBehaviour, "Update");
+			}
+			ResumeRoutines();
+			foreach (MonoBehaviour lBehaviour in lBehaviours)
+			{
+				Send(lBehaviour, "LateUpdate");
+			}
+			GUI.BeginPass();
+			foreach (MonoBehaviour lBehaviour in lBehaviours)
+			{
+				Send(lBehaviour, "OnGUI");
+			}
+			GUI.EndPass();
+			foreach (GameObject lObject in GameObject.sScene.ToArray())
+			{
+				Camera lCamera = lObject.GetComponent<Camera>();
+				if (lCamera != null && lCamera.enabled)
+				{
+					RenderCamera(lCamera);
+				}
+			}
+			Input.EndFrame();
+			sFrame++;
+
+			if (mQuitRequested)
+			{
+				sQuit = true;
+				foreach (MonoBehaviour lBehaviour in AllBehaviours())
+				{
+					Send(lBehaviour, "OnApplicationQuit");
+				}
+				return false;
+			}
+			return true;
+		}
+
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			Routine lRoutine = new Routine { owner = owner, body = routine };
+			if (routine.MoveNext())
+			{
+				lRoutine.resumeFrame = sFrame + 1;
+				sRoutines.Add(lRoutine);
+			}
+		}
+
+		private static void ResumeRoutines()
+		{
+			foreach (Routine lRoutine in sRoutines.ToArray())
+			{
+				if (lRoutine.resumeFrame > sFrame)
+				{
+					continue;
+				}
+				if (lRoutine.owner.mDestroyed || !lRoutine.body.MoveNext())
+				{
+					sRoutines.Remove(lRoutine);
+				}
+				else
+				{
+					lRoutine.resumeFrame = sFrame + 1;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Renders the camera's view: the image goes through OnRenderImage of each enabled behaviour
+		/// on the camera that has one, and lands on the screen.
+		/// </summary>
+		internal static void RenderCamera(Camera camera)
+		{
+			RenderTexture lSource = new RenderTexture(Screen.width, Screen.height, 24);
+			foreach (Component lComponent in camera.gameObject.mComponents.ToArray())
+			{
+				MonoBehaviour lBehaviour = lComponent as MonoBehaviour;
+				if (lBehaviour == null || !lBehaviour.enabled)
+				{
+					continue;
+				}
+				MethodInfo lMethod = lBehaviour.GetType().GetMethod("OnRenderImage", MESSAGE_FLAGS);
+				if (lMethod != null)
+				{
+					RenderTexture lDestination = new RenderTexture(Screen.width, Screen.height, 24);
+					lMethod.Invoke(lBehaviour, new object[] { lSource, lDestination });
+					lSource = lDestination;
+				}
+			}
+			Array.Copy(lSource.mPixels, ScreenPixels, Math.Min(lSource.mPixels.Length, ScreenPixels.Length));
+		}
+
+		/// <summary>
+		/// A component joined the scene: an enabled behaviour gets OnEnable.
+		/// </summary>
+		internal static void Added(Component component)
+		{
+			Behaviour lBehaviour = component as Behaviour;
+			if (lBehaviour != null && lBehaviour.enabled)
+			{
+				Enabled(lBehaviour);
+			}
+		}
+
+		internal static void Enabled(Behaviour behaviour)
+		{
+			Send(behaviour, "OnEnable");
+		}
+
+		private static List<MonoBehaviour> AllBehaviours()
+		{
+			List<MonoBehaviour> lBehaviours = new List<MonoBehaviour>();
+			foreach (GameObject lObject in GameObject.sScene.ToArray())
+			{
+				foreach (Component lComponent in lObject.mComponents.ToArray())
+				{
+					MonoBehaviour lBehaviour = lComponent as MonoBehaviour;
+					if (lBehaviour != null)
+					{
+						lBehaviours.Add(lBehaviour);
+					}
+				}
+			}
+			return lBehaviours;
+		}
+
+		private static List<MonoBehaviour> ActiveBehaviours()
+		{
+			return AllBehaviours().FindAll(b => b.enabled);
+		}
+
+		private static void Send(Component target, string message)
+		{
+			MethodInfo lMethod = target.GetType().GetMethod(message, MESSAGE_FLAGS, null, Type.EmptyTypes, null);
+			if (lMethod != null)
+			{
+				try
+				{
+					lMethod.Invoke(target, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					// As in the engine, an exception in a script is logged and the frame goes on.
+					Debug.Log(e.InnerException);
+				}
+			}
+		}
+	}
+}

@@ -24,12 +24,12 @@ namespace PostInstallAction
 
             foreach (string key in root.GetSubKeyNames())
             {
-                if (key.Equals(target))
+                if (key.Equals(target, StringComparison.OrdinalIgnoreCase))
                 {
                     RegistryKey subRoot = root.OpenSubKey(key);
                     foreach (string key2 in subRoot.GetSubKeyNames())
                     {
-                        if (key2.Equals(INSTALL_PROPERTIES_KEY))
+                        if (key2.Equals(INSTALL_PROPERTIES_KEY, StringComparison.OrdinalIgnoreCase))
                         {
                             RegistryKey foundKey = subRoot.OpenSubKey(key2);
                             if (foundKey.GetValue(INSTALL_LOCATION_VALUE) != null)
@@ -160,8 +160,10 @@ namespace PostInstallAction
                 // installedAt is joined without a separator, so InstallLocation must end with a
                 // backslash. For example, "C:\App\" gives "C:\App\SolneVanIcon0.ico".
                 key.SetValue("DisplayIcon", installedAt + @"SolneVanIcon0.ico");
+                key.Close();
             }
 
+            InstallFonts(installedAt + @"Fonts\");
             //set firewall
             AuthorizeProgram("SolneVan", installedAt + @"SolneVan.exe", NET_FW_SCOPE_.NET_FW_SCOPE_ALL, NET_FW_IP_VERSION_.NET_FW_IP_VERSION_ANY);
             // If no install location was found, installedAt is null and the paths collapse to bare

@@ -3881,10 +3881,12 @@ public class BaskScript : MonoBehaviour
     #region Shortcut Keys Methods   
     private void ShowHomeTeamName()
     {
+        mShowHomeTeamName = !mShowHomeTeamName;
     }
 
     private void ShowAwayTeamName()
     {
+        mShowAwayTeamName = !mShowAwayTeamName;
     }
     #endregion
 

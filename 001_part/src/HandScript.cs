@@ -728,10 +728,12 @@ public class HandScript : MonoBehaviour
 
     private void ShowHomeTeamName()
     {
+        mShowHomeTeamName = !mShowHomeTeamName;
     }
 
     private void ShowAwayTeamName()
     {
+        mShowAwayTeamName = !mShowAwayTeamName;
     }
     
     #endregion

@@ -956,9 +956,11 @@ public class NewBehaviourScript : MonoBehaviour {
 	}
 	
 	private void ShowHomeTeamName () {
+		mShowHomeTeamName = !mShowHomeTeamName;
 	}
 	
 	private void ShowAwayTeamName () {
+		mShowAwayTeamName = !mShowAwayTeamName;
 	}
 
 	/// <summary>

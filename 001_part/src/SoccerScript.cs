@@ -1726,7 +1726,7 @@ public class SoccerScript : MonoBehaviour
 							lNameStyle = mGUISkin.customStyles[41];
 						}
 					}
-					if (lDistance > 230)
+					if (lDistance > 240)
 					{
 						if (go.tag.Contains("Home"))
 						{
@@ -1759,10 +1759,12 @@ public class SoccerScript : MonoBehaviour
 	
 	private void ShowHomeTeamName()
 	{
+		mShowHomeTeamName = !mShowHomeTeamName;
 	}
 	
 	private void ShowAwayTeamName()
 	{
+		mShowAwayTeamName = !mShowAwayTeamName;
 	}
 	
 	/// <summary>
@@ -1936,7 +1938,7 @@ public class SoccerScript : MonoBehaviour
 							}
 							lTempObject.transform.localScale = new Vector3(SOCCER_PLAYER_SCALE[mObjectsScale], SOCCER_PLAYER_SCALE[mObjectsScale], SOCCER_PLAYER_SCALE[mObjectsScale]);
 							lTempObject.transform.position = new Vector3(float.Parse(lTokens[3], CultureInfo.InvariantCulture), SOCCER_PLAYER_HEIGHT[mObjectsScale], float.Parse(lTokens[5], CultureInfo.InvariantCulture));
-							if (lTokens.Length >= 8)
+							if (lTokens.Length >= 9)
 							{
 								// Labels are keyed by the same id as the object, so "remove" can
 								// drop both.

@@ -25,6 +25,6 @@ public class PostEffectsBase : MonoBehaviour
 	/// </summary>
 	public bool CheckShader(Shader shader)
 	{
-		return shader != null && shader.isSupported;
+		return shader && shader.isSupported;
 	}
 }

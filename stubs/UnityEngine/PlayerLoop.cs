@@ -20,6 +20,9 @@ namespace UnityEngine
 		}
 
 		private const BindingFlags MESSAGE_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		// A render clears the camera's image to the engine's default camera background (opaque),
+		// the only thing the stand-in draws.
+		private const int CLEAR_ARGB = unchecked((int)0xFF314D79);
 
 		private static readonly HashSet<MonoBehaviour> sStarted = new HashSet<MonoBehaviour>();
 		private static readonly List<Routine> sRoutines = new List<Routine>();
@@ -166,12 +169,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Renders the camera's view: the image goes through OnRenderImage of each enabled behaviour
-		/// on the camera that has one, and lands on the screen.
+		/// Renders the camera's view (its clear colour): the image goes through OnRenderImage of each
+		/// enabled behaviour on the camera that has one, and lands on the screen.
 		/// </summary>
 		internal static void RenderCamera(Camera camera)
 		{
 			RenderTexture lSource = new RenderTexture(Screen.width, Screen.height, 24);
+			for (int i = 0; i < lSource.mPixels.Length; i++)
+			{
+				lSource.mPixels[i] = CLEAR_ARGB;
+			}
 			foreach (Component lComponent in camera.gameObject.mComponents.ToArray())
 			{
 				MonoBehaviour lBehaviour = lComponent as MonoBehaviour;

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's UnityEngine textures, materials and rendering (3.x API): only the
 // members the scene scripts and the image effect call. Images are decoded and encoded with
-// System.Drawing; nothing 3D is drawn, so the screen stays blank.
+// System.Drawing; nothing 3D is drawn, so a render leaves only the camera's clear colour on the screen.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

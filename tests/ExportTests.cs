@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The export button of each scene script: the save dialog is answered as a person would, and the
+/// screen is written as a PNG at the name given.
+/// </summary>
+public class ExportTests : IDisposable
+{
+	private readonly string mDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+	public void Dispose()
+	{
+		Directory.Delete(mDirectory, true);
+	}
+
+	/// <summary>
+	/// The export button on the last OnGUI pass, or null while the toolbar is hidden. NewBehaviourScript
+	/// gives it no tooltip, so it is found there by its style.
+	/// </summary>
+	private static GUI.Drawn ExportButton(View view)
+	{
+		GUIStyle lStyle = ((GUISkin)view.Field("mGUISkin")).customStyles[34];
+		if (view.Script.GetType().Name == "NewBehaviourScript")
+		{
+			return GUI.drawn.Find(d => d.style == lStyle);
+		}
+		return GUI.drawn.Find(d => d.tooltip == "Click to export 3D-view as image");
+	}
+
+	/// <summary>
+	/// Clicks the export button with the dialog's answer ready and runs the frame in which LateUpdate
+	/// opens the dialog.
+	/// </summary>
+	private static void Export(View view, string answer)
+	{
+		using (System.Windows.Forms.Timer lAnswer = DialogAnswer.Start(answer))
+		{
+			View.PointAt(ExportButton(view).rect);
+			view.Frame();
+			Input.SetMouseButton(true);
+			view.Frame();
+			Input.SetMouseButton(false);
+			view.Frame(2);
+			Assert.False(lAnswer.Enabled, "the dialog was not shown");
+		}
+	}
+
+	[Theory]
+	[MemberData(nameof(View.AllScripts), MemberType = typeof(View))]
+	public void ExportWritesTheScreenAsPngAtTheChosenNameTwice(string script)
+	{
+		using (View lView = new View(script))
+		{
+			lView.Send("appdir|" + mDirectory);
+			// The dialog adds ".png" where the name leaves it out.
+			Export(lView, "shot");
+			Assert.Null(ExportButton(lView));
+			lView.Frame(2);
+			Assert.NotNull(ExportButton(lView));
+			Export(lView, "again.png");
+			lView.Frame(2);
+			foreach (string lName in new[] { "shot.png", "again.png" })
+			{
+				using (Bitmap lImage = new Bitmap(Path.Combine(mDirectory, lName)))
+				{
+					Assert.Equal(Screen.width, lImage.Width);
+					Assert.Equal(Screen.height, lImage.Height);
+					// Camera.Render cleared the view to the camera's background and the effect passed it on.
+					Assert.Equal(unchecked((int)0xFF314D79), lImage.GetPixel(0, 0).ToArgb());
+				}
+			}
+		}
+	}
+
+	[Fact]
+	public void CancelledExportWritesNothingAndBringsTheToolbarBack()
+	{
+		using (View lView = new View("SoccerScript"))
+		{
+			lView.Send("appdir|" + mDirectory);
+			Export(lView, null);
+			Assert.NotNull(ExportButton(lView));
+			Assert.Empty(Directory.GetFiles(mDirectory));
+		}
+	}
+}

@@ -23,9 +23,9 @@ public class ExportTests : IDisposable
 	/// </summary>
 	private static GUI.Drawn ExportButton(View view)
 	{
-		GUIStyle lStyle = ((GUISkin)view.Field("mGUISkin")).customStyles[34];
 		if (view.Script.GetType().Name == "NewBehaviourScript")
 		{
+			GUIStyle lStyle = ((GUISkin)view.Field("mGUISkin")).customStyles[34];
 			return GUI.drawn.Find(d => d.style == lStyle);
 		}
 		return GUI.drawn.Find(d => d.tooltip == "Click to export 3D-view as image");

@@ -31,11 +31,13 @@ public sealed class View : IDisposable
 	{
 		mAcks = new UdpClient(new IPEndPoint(IPAddress.Loopback, 11666));
 		Script = Player.Scene.Build(scriptName);
-		Frame();
-		// The receiver binds 10666 on its own thread once Start has run.
+		// The receiver binds 10666 on its own thread once Start has run; the static field may still
+		// hold an earlier view's closed socket.
 		FieldInfo lListener = Script.GetType().GetField("mListener", BindingFlags.Static | BindingFlags.NonPublic);
+		object lEarlier = lListener.GetValue(null);
+		Frame();
 		Stopwatch lClock = Stopwatch.StartNew();
-		while (lListener.GetValue(null) == null && lClock.ElapsedMilliseconds < 5000)
+		while ((lListener.GetValue(null) == null || lListener.GetValue(null) == lEarlier) && lClock.ElapsedMilliseconds < 5000)
 		{
 			Thread.Sleep(10);
 		}

@@ -1173,12 +1173,10 @@ public class NewBehaviourScript : MonoBehaviour {
 									if(lPlayerTeam == 0) {
 										lTempRenderer.material.mainTexture = mGKHomeTeamTexture;
 										lTempObject.tag = GK_HOME_TEAM_TAG;
-										// Home pieces are created with the sent angle negated
-										// while the home team is not flipped, and away pieces
-										// while the away team is flipped. This way a new piece
-										// matches its team's current mirrored state. For example,
-										// a home angle of 30 with no flip is placed at -30.
-										lFlipTeam = !mFlipHomeTeam;
+										// A piece is created with the sent angle negated while
+										// its team is flipped, so it matches its team's current
+										// mirrored state.
+										lFlipTeam = mFlipHomeTeam;
 									}
 									if(lPlayerTeam == 1) {
 										lTempRenderer.material.mainTexture = mGKAwayTeamTexture;
@@ -1193,7 +1191,7 @@ public class NewBehaviourScript : MonoBehaviour {
 									if(lPlayerTeam == 0) {
 										lTempRenderer.material.mainTexture = mHomeTeamTexture;
 										lTempObject.tag = HOME_TEAM_TAG;
-										lFlipTeam = !mFlipHomeTeam;
+										lFlipTeam = mFlipHomeTeam;
 									}
 									if(lPlayerTeam == 1) {
 										lTempRenderer.material.mainTexture = mAwayTeamTexture;
@@ -1311,7 +1309,7 @@ public class NewBehaviourScript : MonoBehaviour {
 				// ones.
 				int lTextId = int.Parse(lTokens[1]);
 				
-				Color lTxtColor = new Color((float) (int.Parse(lTokens[2])), (float) (int.Parse(lTokens[3])), (float) (int.Parse(lTokens[4])));
+				Color lTxtColor = new Color(int.Parse(lTokens[2]) / 255f, int.Parse(lTokens[3]) / 255f, int.Parse(lTokens[4]) / 255f);
 				switch(lTextId) {
 					case 0:
 						mGUISkin.customStyles[37].normal.textColor = lTxtColor;
@@ -1442,17 +1440,17 @@ public class NewBehaviourScript : MonoBehaviour {
 			// already on never mirrors the team.
 			if (mFlipHomeTeamLeft && mFlipHomeTeamRight) {
 				if (mFlipHomeTeam) {
-					mFlipHomeTeamRight = false;
-				} else {
 					mFlipHomeTeamLeft = false;
+				} else {
+					mFlipHomeTeamRight = false;
 				}
 				mFlipHomeTeam = !mFlipHomeTeam;
 				FlipHomeTeam();
 			} else {
 				if (mFlipHomeTeam) {
-					mFlipHomeTeamRight = true;
-				} else {
 					mFlipHomeTeamLeft = true;
+				} else {
+					mFlipHomeTeamRight = true;
 				}
 			}
 		

@@ -1,0 +1,51 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class EndingTests
+{
+	/// <summary>
+	/// True once the view's receive thread has ended and its listening socket is closed.
+	/// </summary>
+	public static bool ReceiverEnded(View view, int waitMs = 3000)
+	{
+		return ((Thread)view.Field("mMessageThread")).Join(waitMs) && ((UdpClient)view.Field("mListener")).Client == null;
+	}
+
+	/// <summary>
+	/// "stop" only clears the flag that the receive loop tests after each datagram, so the frames
+	/// run only once the receiver is back waiting; otherwise the ending depends on thread timing.
+	/// </summary>
+	[Theory]
+	[MemberData(nameof(View.AllScripts), MemberType = typeof(View))]
+	public void StopEndsTheReceiverAfterTheNextDatagram(string script)
+	{
+		using (View lView = new View(script))
+		using (new ScriptStatics(lView))
+		using (UdpClient lEditor = new UdpClient())
+		{
+			lEditor.Connect(IPAddress.Loopback, 10666);
+			lEditor.Send(Encoding.UTF8.GetBytes("stop"), 4);
+			Thread.Sleep(200);
+			lView.Frame(2);
+			Assert.False(ReceiverEnded(lView, 200));
+			lEditor.Send(Encoding.UTF8.GetBytes("lang|0"), 6);
+			Assert.True(ReceiverEnded(lView));
+		}
+	}
+
+	[Fact]
+	public void EscapeQuitsNewBehaviourScriptAndClosesItsSockets()
+	{
+		using (View lView = new View("NewBehaviourScript"))
+		{
+			Input.PressKey(KeyCode.Escape);
+			lView.Frame();
+			Assert.True(PlayerLoop.hasQuit);
+			Assert.True(ReceiverEnded(lView));
+		}
+	}
+}

@@ -51,9 +51,9 @@ public class TeamTests
 	/// <summary>
 	/// A PNG file width pixels wide and 2 high, so a texture made from it tells which file it came from.
 	/// </summary>
-	private static string Png(int width)
+	private static string Png(string directory, int width)
 	{
-		string lPath = Path.GetTempFileName();
+		string lPath = Path.Combine(directory, width + ".png");
 		using (Bitmap lBitmap = new Bitmap(width, 2))
 		{
 			lBitmap.Save(lPath, ImageFormat.Png);
@@ -70,6 +70,7 @@ public class TeamTests
 	[MemberData(nameof(View.AllScripts), MemberType = typeof(View))]
 	public void TexturesLogosAndTextColoursDressTeamsAndPlates(string script)
 	{
+		string lImages = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 		using (View lView = new View(script))
 		using (new ScriptStatics(lView))
 		{
@@ -80,11 +81,11 @@ public class TeamTests
 			lView.Send("add|4|2|3|0|0|90|1|12-Di");
 			for (int lSlot = 0; lSlot < 6; lSlot++)
 			{
-				lView.Send("texture|" + Png(lSlot + 1) + "|" + lSlot);
+				lView.Send("texture|" + Png(lImages, lSlot + 1) + "|" + lSlot);
 			}
-			lView.Send("texture|" + Path.Combine(Path.GetTempPath(), "no-such-kit.png") + "|0");
-			lView.Send("logo|" + Png(7) + "|0");
-			lView.Send("logo|" + Png(8) + "|1");
+			lView.Send("texture|" + Path.Combine(lImages, "no-such-kit.png") + "|0");
+			lView.Send("logo|" + Png(lImages, 7) + "|0");
+			lView.Send("logo|" + Png(lImages, 8) + "|1");
 			lView.Send("tcolor|0|255|102|0");
 			lView.Send("tcolor|1|0|51|255");
 
@@ -109,6 +110,7 @@ public class TeamTests
 			Assert.Equal(new[] { 1f, 0.4f, 0f }, new[] { lStyles[38].normal.textColor.r, lStyles[38].normal.textColor.g, lStyles[38].normal.textColor.b });
 			Assert.Equal(new[] { 0f, 0.2f, 1f }, new[] { lStyles[lAwayPlate].normal.textColor.r, lStyles[lAwayPlate].normal.textColor.g, lStyles[lAwayPlate].normal.textColor.b });
 		}
+		Directory.Delete(lImages, true);
 	}
 
 	[Theory]

@@ -1295,7 +1295,7 @@ public class BaskScript : MonoBehaviour
             mCurrentGuiPositions = mGUIPositions900;
         }
 
-        if (Screen.width > 1000 && Screen.width < 1200)
+        if (Screen.width >= 1000 && Screen.width < 1200)
         {
             mCurrentGuiPositions = mGUIPositions1000;
         }

@@ -1729,7 +1729,6 @@ public class HandScript : MonoBehaviour
             if (Screen.width > 700)
             {
                 // GUI  Background
-                lOffset = lOffset + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT] + mGUISkin.customStyles[17].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_LEFT]);
                 GUI.Box(new Rect(lOffset, mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_TOP], mGUISkin.customStyles[27].fixedWidth, mGUISkin.customStyles[27].fixedHeight), new GUIContent(string.Empty),
                     mGUISkin.customStyles[27]);
                 GUI.Box(new Rect(lOffset - mGUISkin.customStyles[35].fixedWidth, 0, mGUISkin.customStyles[35].fixedWidth, mGUISkin.customStyles[35].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[35]);

@@ -22,7 +22,7 @@ public class DisplayTests
 			UdpClient lAcks = (UdpClient)typeof(View).GetField("mAcks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lView);
 			byte[] lBytes = Encoding.UTF8.GetBytes("resolution|1000|700");
 			lEditor.Send(lBytes, lBytes.Length, new IPEndPoint(IPAddress.Loopback, 10666));
-			// No frame runs, so the change can't happen and no ack may come.
+			// While no frame runs the size cannot change, so no ack may come yet.
 			Thread.Sleep(300);
 			Assert.Equal(0, lAcks.Available);
 			Stopwatch lClock = Stopwatch.StartNew();

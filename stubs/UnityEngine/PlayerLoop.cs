@@ -37,11 +37,6 @@ namespace UnityEngine
 		public static int[] ScreenPixels { get; private set; } = new int[0];
 
 		/// <summary>
-		/// Frames run since the scene was reset.
-		/// </summary>
-		public static int frameCount { get { return sFrame; } }
-
-		/// <summary>
 		/// True once Application.Quit has ended the loop and OnApplicationQuit has run.
 		/// </summary>
 		public static bool hasQuit { get { return sQuit; } }
@@ -142,7 +137,7 @@ namespace UnityEngine
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Routine lRoutine = new Routine { owner = owner, body = routine };
-			if (routine.MoveNext())
+			if (Step(routine))
 			{
 				lRoutine.resumeFrame = sFrame + 1;
 				sRoutines.Add(lRoutine);
@@ -157,7 +152,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (lRoutine.owner.mDestroyed || !lRoutine.body.MoveNext())
+				if (lRoutine.owner.mDestroyed || !Step(lRoutine.body))
 				{
 					sRoutines.Remove(lRoutine);
 				}
@@ -165,6 +160,23 @@ namespace UnityEngine
 				{
 					lRoutine.resumeFrame = sFrame + 1;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Runs a coroutine to its next yield; false once it has ended. As in the engine, an
+		/// exception ends the coroutine and is logged, and its caller goes on.
+		/// </summary>
+		private static bool Step(IEnumerator routine)
+		{
+			try
+			{
+				return routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.Log(e);
+				return false;
 			}
 		}
 

@@ -90,7 +90,7 @@ public class ItemTests
 	/// A click on a toolbar control found by its skin style; NewBehaviourScript's toolbar reuses
 	/// the camera tooltips, so its controls are told apart by style and order.
 	/// </summary>
-	public static void ClickStyled(View view, string style, int nth)
+	internal static void ClickStyled(View view, string style, int nth)
 	{
 		View.PointAt(GUI.drawn.Where(d => d.kind == "Toggle" && d.style.name == style).ElementAt(nth).rect);
 		view.Frame();

@@ -101,6 +101,7 @@ namespace UnityEngine
 		{
 			drawn.Clear();
 			sHotControl = 0;
+			tooltip = string.Empty;
 		}
 
 		public static void Box(Rect position, string text, GUIStyle style)

@@ -98,8 +98,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public readonly Transform transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -294,7 +292,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Quaternion rotation { get { return mRotation; } set { mRotation = value; } }
+		public Quaternion rotation { get { return mRotation; } }
 
 		public Quaternion localRotation { get { return mRotation; } set { mRotation = value; } }
 
@@ -370,7 +368,6 @@ namespace UnityEngine
 				}
 				return mMaterial;
 			}
-			set { mMaterial = value; sharedMaterial = value; }
 		}
 
 		/// <summary>

@@ -56,7 +56,6 @@ namespace UnityEngine
 			ScreenPixels = new int[screenWidth * screenHeight];
 			Input.Reset();
 			GUI.Reset();
-			GUI.tooltip = string.Empty;
 			sClock.Reset();
 		}
 

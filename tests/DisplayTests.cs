@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -17,22 +12,12 @@ public class DisplayTests
 	public void ResolutionIsAckedAfterTheChangeAndTheLayoutFollowsTheWidth(string script)
 	{
 		using (View lView = new View(script))
-		using (UdpClient lEditor = new UdpClient())
 		{
-			UdpClient lAcks = (UdpClient)typeof(View).GetField("mAcks", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lView);
-			byte[] lBytes = Encoding.UTF8.GetBytes("resolution|1000|700");
-			lEditor.Send(lBytes, lBytes.Length, new IPEndPoint(IPAddress.Loopback, 10666));
+			lView.Post("resolution|1000|700");
 			// While no frame runs the size cannot change, so no ack may come yet.
 			Thread.Sleep(300);
-			Assert.Equal(0, lAcks.Available);
-			Stopwatch lClock = Stopwatch.StartNew();
-			while (lAcks.Available == 0 && lClock.ElapsedMilliseconds < 5000)
-			{
-				lView.Frame();
-				Thread.Sleep(5);
-			}
-			IPEndPoint lFrom = null;
-			Assert.Equal("ack", Encoding.UTF8.GetString(lAcks.Receive(ref lFrom)));
+			Assert.Equal(0, lView.AcksWaiting);
+			lView.AwaitAck("resolution|1000|700");
 			Assert.Equal(1000, Screen.width);
 			Assert.Equal(700, Screen.height);
 

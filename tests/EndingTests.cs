@@ -1,6 +1,4 @@
-using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -25,14 +23,12 @@ public class EndingTests
 	{
 		using (View lView = new View(script))
 		using (new ScriptStatics(lView))
-		using (UdpClient lEditor = new UdpClient())
 		{
-			lEditor.Connect(IPAddress.Loopback, 10666);
-			lEditor.Send(Encoding.UTF8.GetBytes("stop"), 4);
+			lView.Post("stop");
 			Thread.Sleep(200);
 			lView.Frame(2);
 			Assert.False(ReceiverEnded(lView, 200));
-			lEditor.Send(Encoding.UTF8.GetBytes("lang|0"), 6);
+			lView.Post("lang|0");
 			Assert.True(ReceiverEnded(lView));
 		}
 	}

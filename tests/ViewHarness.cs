@@ -53,13 +53,35 @@ public sealed class View : IDisposable
 	}
 
 	/// <summary>
-	/// Sends one command as the editor does and runs frames until its "ack" arrives, then one more
+	/// Sends one command as the editor does and runs frames until its "ack" arrives, then two more
 	/// so that the command has been carried out.
 	/// </summary>
 	public void Send(string command)
 	{
+		Post(command);
+		AwaitAck(command);
+		Frame(2);
+	}
+
+	/// <summary>
+	/// Sends one command as the editor does, without waiting for its "ack".
+	/// </summary>
+	public void Post(string command)
+	{
 		byte[] lBytes = Encoding.UTF8.GetBytes(command);
 		mCommands.Send(lBytes, lBytes.Length, new IPEndPoint(IPAddress.Loopback, 10666));
+	}
+
+	/// <summary>
+	/// The acks that have arrived and not been read.
+	/// </summary>
+	public int AcksWaiting { get { return mAcks.Available; } }
+
+	/// <summary>
+	/// Runs frames until an "ack" arrives, and reads it.
+	/// </summary>
+	public void AwaitAck(string command)
+	{
 		Stopwatch lClock = Stopwatch.StartNew();
 		while (mAcks.Available == 0)
 		{
@@ -69,7 +91,6 @@ public sealed class View : IDisposable
 		}
 		IPEndPoint lFrom = null;
 		Assert.Equal("ack", Encoding.UTF8.GetString(mAcks.Receive(ref lFrom)));
-		Frame(2);
 	}
 
 	public object Field(string name)

@@ -140,5 +140,8 @@ public sealed class View : IDisposable
 		PlayerLoop.Frame();
 		mAcks.Close();
 		mCommands.Close();
+		// The scripts keep their sockets in static fields, so the ending receiver must have closed
+		// them before the next view's receiver binds new ones.
+		Assert.True(((Thread)Field("mMessageThread")).Join(5000), "the receiver did not end");
 	}
 }

@@ -213,6 +213,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static readonly HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> sKeysPressed = new HashSet<KeyCode>();
 		internal static bool mHeld;
 		internal static bool mDownThisFrame;
 		internal static bool mUpThisFrame;
@@ -260,7 +261,7 @@ namespace UnityEngine
 		{
 			lock (sKeysDown)
 			{
-				sKeysDown.Add(key);
+				sKeysPressed.Add(key);
 			}
 		}
 
@@ -289,6 +290,18 @@ namespace UnityEngine
 			mHeld = down;
 		}
 
+		/// <summary>
+		/// The keys pressed since the last frame began go down for this frame.
+		/// </summary>
+		internal static void BeginFrame()
+		{
+			lock (sKeysDown)
+			{
+				sKeysDown.UnionWith(sKeysPressed);
+				sKeysPressed.Clear();
+			}
+		}
+
 		internal static void EndFrame()
 		{
 			lock (sKeysDown)
@@ -303,6 +316,10 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
+			lock (sKeysDown)
+			{
+				sKeysPressed.Clear();
+			}
 			mHeld = false;
 			sMousePosition = new Vector3(0, 0, 0);
 		}

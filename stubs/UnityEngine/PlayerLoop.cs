@@ -80,6 +80,7 @@ namespace UnityEngine
 				return false;
 			}
 			Screen.ApplyPendingResolution();
+			Input.BeginFrame();
 			if (ScreenPixels.Length != Screen.width * Screen.height)
 			{
 				ScreenPixels = new int[Screen.width * Screen.height];

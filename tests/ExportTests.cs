@@ -56,16 +56,19 @@ public class ExportTests : IDisposable
 		using (View lView = new View(script))
 		{
 			lView.Send("appdir|" + mDirectory);
-			// The dialog adds ".png" where the name leaves it out.
-			Export(lView, "shot");
+			// The dialog adds ".png" where the name leaves it out. The first image goes to a folder the
+			// dialog does not list: for a PNG it lists, Mono's dialog draws a thumbnail on a thread that
+			// holds a lock while it waits for the UI thread, and the Save click can then deadlock on it.
+			string lFirst = Path.Combine(Directory.CreateDirectory(Path.Combine(mDirectory, "first")).FullName, "shot");
+			Export(lView, lFirst);
 			Assert.Null(ExportButton(lView));
 			lView.Frame(2);
 			Assert.NotNull(ExportButton(lView));
 			Export(lView, "again.png");
 			lView.Frame(2);
-			foreach (string lName in new[] { "shot.png", "again.png" })
+			foreach (string lPath in new[] { lFirst + ".png", Path.Combine(mDirectory, "again.png") })
 			{
-				using (Bitmap lImage = new Bitmap(Path.Combine(mDirectory, lName)))
+				using (Bitmap lImage = new Bitmap(lPath))
 				{
 					Assert.Equal(Screen.width, lImage.Width);
 					Assert.Equal(Screen.height, lImage.Height);

@@ -34,19 +34,26 @@ namespace PostInstallAction
                             RegistryKey foundKey = subRoot.OpenSubKey(key2);
                             if (foundKey.GetValue(INSTALL_LOCATION_VALUE) != null)
                             {
+                                foundKey.Close();
+                                subRoot.Close();
                                 // Reopens the match by relative path from the current level. The
                                 // InstallLocation value was just checked on that key, so callers
                                 // can read it without a null check.
                                 return root.OpenSubKey(target + @"\" + INSTALL_PROPERTIES_KEY);
                             }
+                            foundKey.Close();
                         }
                     }
+                    subRoot.Close();
                 }
 
                 // Depth-first search through every subkey, including a matching name whose
                 // InstallProperties lacks InstallLocation. The first hit wins, and the method
                 // returns null when nothing matches.
-                result = RecursiveFindKey(root.OpenSubKey(key), target);
+                using (RegistryKey subKey = root.OpenSubKey(key))
+                {
+                    result = RecursiveFindKey(subKey, target);
+                }
                 if (result != null)
                 {
                     return result;

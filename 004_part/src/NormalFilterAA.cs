@@ -40,8 +40,13 @@ public class NormalFilterAA : PostEffectsBase {
 
 	// Called by camera to apply image effect
 	public override void OnRenderImage(RenderTexture source, RenderTexture destination) {
-		// Runs every frame so a missing or destroyed material is recreated before use.
+		// Runs every frame so a missing or destroyed material is recreated before use. Without one
+		// (no supported shader) the image is passed on unfiltered.
 		CreateMaterials();
+		if (!_edgeDetectHqMaterial) {
+			Graphics.Blit(source, destination);
+			return;
+		}
 
 		if (debug) _edgeDetectHqMaterial.SetFloat("_debug",1f);
 		else _edgeDetectHqMaterial.SetFloat("_debug",0);

@@ -190,6 +190,11 @@ namespace UnityEngine
 		/// </summary>
 		public static void Blit(RenderTexture source, RenderTexture dest, Material mat)
 		{
+			Blit(source, dest);
+		}
+
+		public static void Blit(RenderTexture source, RenderTexture dest)
+		{
 			Array.Copy(source.mPixels, dest.mPixels, Math.Min(source.mPixels.Length, dest.mPixels.Length));
 		}
 	}

@@ -72,7 +72,8 @@ public class ExportTests : IDisposable
 				{
 					Assert.Equal(Screen.width, lImage.Width);
 					Assert.Equal(Screen.height, lImage.Height);
-					// Camera.Render cleared the view to the camera's background and the effect passed it on.
+					// The camera's render cleared the view to its background and the effect passed it on; the
+					// pixels are read before the frame is shown, as the next frame starts blank.
 					Assert.Equal(unchecked((int)0xFF314D79), lImage.GetPixel(0, 0).ToArgb());
 				}
 			}

@@ -1444,15 +1444,14 @@ public class BaskScript : MonoBehaviour
                     // Wait for resolution change to complete
                     if (lTokens[0].Equals("resolution"))
                     {
-                        // The flag is cleared only after the message is already in the queue. The
-                        // main thread must set it back to true, or this thread never sends another
-                        // ack or reads another message.
-                        mResolutionChanged = false;
+                        // The main thread may already have handled the queued message and set the
+                        // flag, so it is cleared only once the wait has seen it set.
                         
                         while (!mResolutionChanged)
                         {
                             Thread.Sleep(100);
                         }
+                        mResolutionChanged = false;
                     }                   
 
                     // Every non-empty datagram gets one "ack". For most commands the ack goes out
@@ -3040,7 +3039,7 @@ public class BaskScript : MonoBehaviour
             Texture2D lScreenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
             
             Camera.mainCamera.Render();
-            yield return 0;
+            yield return new WaitForEndOfFrame();
             // Reads the whole window starting at the bottom-left pixel.
             lScreenShot.ReadPixels(new Rect(0.0f, 0.0f, Screen.width, Screen.height), 0, 0);
             

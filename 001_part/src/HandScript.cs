@@ -791,12 +791,12 @@ public class HandScript : MonoBehaviour
                     string[] lTokens = returnData.Split(new char[] { '|' });
                     if (lTokens[0].Equals("resolution"))
                     {
-                        mResolutionChanged = false;
                         // O envio da resposta será feito somente depois que a janela estiver posicionada.
                         while (!mResolutionChanged)
                         {
                             System.Threading.Thread.Sleep(100);
                         }
+                        mResolutionChanged = false;
                     }
 
                     byte[] data = encoding.GetBytes("ack");
@@ -2116,7 +2116,7 @@ public class HandScript : MonoBehaviour
 
             Texture2D lScreenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
             Camera.mainCamera.Render();
-            yield return 0;
+            yield return new WaitForEndOfFrame();
 
             lScreenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             QualitySettings.currentLevel = lCurrentLevel;
@@ -2598,7 +2598,7 @@ public class HandScript : MonoBehaviour
 
                         case ItemType.SOCCER_DISCCONE:
                             float lSoccerDiscConeR = 0.0f, lSoccerDiscConeG = 0.0f, lSoccerDiscConeB = 0.0f;
-                            if (lTokens[8] != null)
+                            if (lTokens.Length > 8 && lTokens[8] != null)
                             {
                                 string[] lColorString = lTokens[8].Split(new char[] { ' ' });
                                 lSoccerDiscConeR = int.Parse(lColorString[0]) / 255.0f;
@@ -2645,7 +2645,7 @@ public class HandScript : MonoBehaviour
 
                         case ItemType.SOCCER_RING:
                             float lSoccerRingR = 0.0f, lSoccerRingG = 0.0f, lSoccerRingB = 0.0f;
-                            if (lTokens[8] != null)
+                            if (lTokens.Length > 8 && lTokens[8] != null)
                             {
                                 string[] lColorString = lTokens[8].Split(new char[] { ' ' });
 

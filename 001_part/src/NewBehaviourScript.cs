@@ -95,7 +95,7 @@ public class NewBehaviourScript : MonoBehaviour {
 	private float mCamera4RotationY = -40f;
 	private Vector3 mCamera4Pos = new Vector3(120f, 80f, 110f);
 	private float mCamera4CurrentRotationX = 220f;
-	private float mCamera4CurrentRotationY = -30f;
+	private float mCamera4CurrentRotationY = -40f;
 	private Vector3 mCamera4CurrentPos = new Vector3(120f, 80f, 110f);
 	private float mCamera4CurrentFov = 60f;
 
@@ -471,10 +471,10 @@ public class NewBehaviourScript : MonoBehaviour {
 					// after the resize, and no further datagrams are read in the meantime.
 					string[] lTokens = lReceivedString.Split('|');
 					if(lTokens[0].Equals("resolution")) {
-						mResolutionChanged = false;
 						while(!mResolutionChanged) {
 							Thread.Sleep(100);
 						}
+						mResolutionChanged = false;
 					}
 
 					Byte[] sendBytes = lEncoder.GetBytes("ack");
@@ -1097,6 +1097,7 @@ public class NewBehaviourScript : MonoBehaviour {
 						FileStream fs = new System.IO.FileStream(lTokens[1], FileMode.Open, FileAccess.Read);
 						byte[] imageData = new byte[fs.Length];
 						fs.Read(imageData, 0, (int) fs.Length);
+						fs.Close();
 						lNewTexture.LoadImage(imageData);
 						lNewTexture.anisoLevel = 9;
 						lNewTexture.filterMode = FilterMode.Trilinear;
@@ -1292,6 +1293,7 @@ public class NewBehaviourScript : MonoBehaviour {
 						FileStream fs = new System.IO.FileStream(lTokens[1], FileMode.Open, FileAccess.Read);
 						byte[] imageData = new byte[fs.Length];
 						fs.Read(imageData, 0, (int) fs.Length);
+						fs.Close();
 						lNewTexture.LoadImage(imageData);
 
 						if (lTeam == 0) {
@@ -1616,7 +1618,7 @@ public class NewBehaviourScript : MonoBehaviour {
 
 			Texture2D lScreenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);		
 			Camera.mainCamera.Render();
-			yield return 0;
+			yield return new WaitForEndOfFrame();
 			
 			lScreenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 			

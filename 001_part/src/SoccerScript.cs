@@ -987,13 +987,13 @@ public class SoccerScript : MonoBehaviour
 					    // later datagrams wait in the socket buffer until then.
 					    if(tokens[0].Equals("resolution"))
 					    {
-					    	// Cleared before waiting, so a flag left over from an earlier
-					    	// resolution message cannot end this wait at once.
-					    	mResolutionChanged = false;
+					    	// Cleared once the wait has seen it set, not before: the main thread
+					    	// may already have handled the queued message.
 					    	while (!mResolutionChanged)
 					    	{
 					    		Thread.Sleep(100);
 					    	}
+					    	mResolutionChanged = false;
 					    }
 				    	// Every non-empty datagram is acknowledged with "ack", whether or not its
 				    	// command is known or its tokens parse.
@@ -1968,7 +1968,7 @@ public class SoccerScript : MonoBehaviour
 							lConeColor_r = lConeColor_g = lConeColor_b = 0;
 							// Colour comes as three 0–255 integers separated by spaces; "255 128
 							// 0" gives (1, 0.502, 0).
-							if (lTokens[8] != null)
+							if (lTokens.Length > 8 && lTokens[8] != null)
 							{
 								string[] lColorString = lTokens[8].Split(' ');
 								lConeColor_r = int.Parse(lColorString[0]) / 255f;
@@ -2013,7 +2013,7 @@ public class SoccerScript : MonoBehaviour
 						case ItemType.SOCCER_RING:
 							float lRingColor_r, lRingColor_g, lRingColor_b;
 							lRingColor_r = lRingColor_g = lRingColor_b = 0;
-							if (lTokens[8] != null)
+							if (lTokens.Length > 8 && lTokens[8] != null)
 							{
 								string[] lColorString = lTokens[8].Split(' ');
 								lRingColor_r = int.Parse(lColorString[0]) / 255f;
@@ -2975,7 +2975,7 @@ public class SoccerScript : MonoBehaviour
 			// The image is exactly the current screen size.
 			Texture2D lScreenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 			Camera.mainCamera.Render();
-			yield return 0;
+			yield return new WaitForEndOfFrame();
         	lScreenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         	
 			// Restored right after reading the pixels, before the slower PNG encoding.

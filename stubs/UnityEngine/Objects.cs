@@ -337,13 +337,21 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		/// <summary>
-		/// Runs the coroutine up to its first yield now; the frame loop resumes it on later frames.
+		/// Runs the coroutine up to its first yield now; the frame loop resumes it on later frames, or
+		/// at the end of this one after a WaitForEndOfFrame.
 		/// </summary>
 		public object StartCoroutine(IEnumerator routine)
 		{
 			PlayerLoop.StartCoroutine(this, routine);
 			return null;
 		}
+	}
+
+	/// <summary>
+	/// Yielded by a coroutine to go on once the frame's cameras have rendered, before it is shown.
+	/// </summary>
+	public sealed class WaitForEndOfFrame
+	{
 	}
 
 	public class Renderer : Component

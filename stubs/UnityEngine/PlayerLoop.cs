@@ -1,6 +1,6 @@
 // Stand-in for the game engine's player loop: it runs the behaviours of the scene frame by frame, as
-// the engine's player does (Start, Update, coroutines, LateUpdate, OnGUI, camera render), and
-// quits on Application.Quit. The host program (or a test) builds the scene and drives it.
+// the engine's player does (Start, Update, coroutines, LateUpdate, OnGUI, camera render, coroutines
+// waiting for the end of the frame), and quits on Application.Quit. The host program (or a test) builds the scene and drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public IEnumerator body;
 			public int resumeFrame;
+			public bool atEndOfFrame;
 		}
 
 		private const BindingFlags MESSAGE_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -32,7 +33,8 @@ namespace UnityEngine
 		private static int sFrame;
 
 		/// <summary>
-		/// The screen's pixels, bottom row first, as the last render left them.
+		/// The screen's pixels, bottom row first, as this frame's renders left them. A frame starts
+		/// blank: the last one's image is gone once it has been shown.
 		/// </summary>
 		public static int[] ScreenPixels { get; private set; } = new int[0];
 
@@ -85,6 +87,7 @@ namespace UnityEngine
 			{
 				ScreenPixels = new int[Screen.width * Screen.height];
 			}
+			Array.Clear(ScreenPixels, 0, ScreenPixels.Length);
 			Time.deltaTime = sClock.IsRunning ? (float)sClock.Elapsed.TotalSeconds : 0.02f;
 			sClock.Restart();
 
@@ -100,7 +103,7 @@ namespace UnityEngine
 			{
 				Send(lBehaviour, "Update");
 			}
-			ResumeRoutines();
+			ResumeRoutines(false);
 			foreach (MonoBehaviour lBehaviour in lBehaviours)
 			{
 				Send(lBehaviour, "LateUpdate");
@@ -119,6 +122,7 @@ namespace UnityEngine
 					RenderCamera(lCamera);
 				}
 			}
+			ResumeRoutines(true);
 			Input.EndFrame();
 			sFrame++;
 
@@ -139,16 +143,26 @@ namespace UnityEngine
 			Routine lRoutine = new Routine { owner = owner, body = routine };
 			if (Step(routine))
 			{
-				lRoutine.resumeFrame = sFrame + 1;
+				Schedule(lRoutine);
 				sRoutines.Add(lRoutine);
 			}
 		}
 
-		private static void ResumeRoutines()
+		/// <summary>
+		/// A routine that yielded WaitForEndOfFrame goes on once this frame has been rendered; any
+		/// other yield waits for the next frame.
+		/// </summary>
+		private static void Schedule(Routine routine)
+		{
+			routine.atEndOfFrame = routine.body.Current is WaitForEndOfFrame;
+			routine.resumeFrame = routine.atEndOfFrame ? sFrame : sFrame + 1;
+		}
+
+		private static void ResumeRoutines(bool endOfFrame)
 		{
 			foreach (Routine lRoutine in sRoutines.ToArray())
 			{
-				if (lRoutine.resumeFrame > sFrame)
+				if (lRoutine.resumeFrame > sFrame || lRoutine.atEndOfFrame != endOfFrame)
 				{
 					continue;
 				}
@@ -158,7 +172,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					lRoutine.resumeFrame = sFrame + 1;
+					Schedule(lRoutine);
 				}
 			}
 		}

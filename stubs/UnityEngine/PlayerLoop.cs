@@ -1,6 +1,7 @@
 // Stand-in for the game engine's player loop: it runs the behaviours of the scene frame by frame, as
 // the engine's player does (Start, Update, coroutines, LateUpdate, OnGUI, camera render, coroutines
-// waiting for the end of the frame), and quits on Application.Quit. The host program (or a test) builds the scene and drives it.
+// waiting for the end of the frame), and quits on Application.Quit. The host program (or a test)
+// builds the scene and drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -18,7 +18,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public IEnumerator body;
 			public int resumeFrame;
-			public bool atEndOfFrame;
 		}
 
 		private const BindingFlags MESSAGE_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -155,15 +154,14 @@ namespace UnityEngine
 		/// </summary>
 		private static void Schedule(Routine routine)
 		{
-			routine.atEndOfFrame = routine.body.Current is WaitForEndOfFrame;
-			routine.resumeFrame = routine.atEndOfFrame ? sFrame : sFrame + 1;
+			routine.resumeFrame = routine.body.Current is WaitForEndOfFrame ? sFrame : sFrame + 1;
 		}
 
 		private static void ResumeRoutines(bool endOfFrame)
 		{
 			foreach (Routine lRoutine in sRoutines.ToArray())
 			{
-				if (lRoutine.resumeFrame > sFrame || lRoutine.atEndOfFrame != endOfFrame)
+				if (lRoutine.resumeFrame > sFrame || (lRoutine.body.Current is WaitForEndOfFrame) != endOfFrame)
 				{
 					continue;
 				}

@@ -1,7 +1,7 @@
 /*
  * Stands in for the unmanaged-export build step that, on Windows, exports the SaveFileDialog
  * plug-in's C# entry points (SaveFileDialog.SaveFileDialogPlugin) to native callers.
- * The build of 002_SaveFileDialog/SaveFileDialog.csproj compiles it as libSaveFileDialog.so and
+ * The build of SaveFileDialog/SaveFileDialog.csproj compiles it as libSaveFileDialog.so and
  * puts it beside SaveFileDialog.exe; each exported function forwards its call to the managed entry
  * point of the same name through Mono's embedding API. It is not linked against libmono: its Mono
  * symbols bind to the Mono runtime that loads it.

@@ -1885,17 +1885,17 @@ public class HandScript : MonoBehaviour
                 }
             }
 
-            float lRightArea = lScaleOffset + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
-            float lRightArea3 = lRightArea + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
+            float lTempMinLeft = lScaleOffset + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
+            float lTempZoomInLeft = lTempMinLeft + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
 
             // For wider resolutions
             if (Screen.width >= 900)
             {
-                lRightArea = lRightPartOffset + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
-                lRightArea3 = lRightArea + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
+                lTempMinLeft = lRightPartOffset + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
+                lTempZoomInLeft = lTempMinLeft + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
 
                 // Zoom controls
-                if (GUI.RepeatButton(new Rect(lRightArea, mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_TOP], mGUISkin.customStyles[20].fixedWidth, mGUISkin.customStyles[20].fixedHeight),
+                if (GUI.RepeatButton(new Rect(lTempMinLeft, mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_TOP], mGUISkin.customStyles[20].fixedWidth, mGUISkin.customStyles[20].fixedHeight),
                     new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_OUT]), mGUISkin.customStyles[20]))
                 {
                     ZoomCamera(-CAMERA_FOV_BUTTON_SENSITIVITY);
@@ -1903,7 +1903,7 @@ public class HandScript : MonoBehaviour
                 
                 if (Screen.width >= 1000)
                 {
-                    if (GUI.RepeatButton(new Rect(lRightArea + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT], mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP], mGUISkin.customStyles[21].fixedWidth,
+                    if (GUI.RepeatButton(new Rect(lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT], mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP], mGUISkin.customStyles[21].fixedWidth,
                         mGUISkin.customStyles[21].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_IN]), mGUISkin.customStyles[21]))
                     {
                         ZoomCamera(CAMERA_FOV_BUTTON_SENSITIVITY);
@@ -1911,7 +1911,7 @@ public class HandScript : MonoBehaviour
                 }
                 else
                 {
-                    if (GUI.RepeatButton(new Rect(lRightArea3 + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]), mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP], mGUISkin.customStyles[21].fixedWidth,
+                    if (GUI.RepeatButton(new Rect(lTempZoomInLeft + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]), mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP], mGUISkin.customStyles[21].fixedWidth,
                         mGUISkin.customStyles[21].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_IN]), mGUISkin.customStyles[21]))
                     {
                         ZoomCamera(CAMERA_FOV_BUTTON_SENSITIVITY);
@@ -1919,7 +1919,7 @@ public class HandScript : MonoBehaviour
                 }
                 if (Screen.width >= 1000)
                 {
-                    mCurrentFov = GUI.HorizontalSlider(new Rect(lRightArea + mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_LEFT],
+                    mCurrentFov = GUI.HorizontalSlider(new Rect(lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_LEFT],
                     mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_TOP], mGUISkin.customStyles[22].fixedWidth, mGUISkin.customStyles[22].fixedHeight), mCurrentFov, mFovMax, mFovMin, mGUISkin.horizontalSlider, 
                     mGUISkin.horizontalSliderThumb);
                 }
@@ -1944,13 +1944,13 @@ public class HandScript : MonoBehaviour
             // For wider resolutions (lesser than 1000)
             if (Screen.width > 900 && Screen.width < 1000)
             {
-                lWatermarkX = lRightArea3 + mGUISkin.customStyles[21].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+                lWatermarkX = lTempZoomInLeft + mGUISkin.customStyles[21].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
             }
             
             // For wider resolutions (greater or equal than 1000)
             if (Screen.width >= 1000)
             {
-                lWatermarkX = lRightArea + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT] + mGUISkin.customStyles[21].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+                lWatermarkX = lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT] + mGUISkin.customStyles[21].fixedWidth + Math.Max(2, lRatio * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
             }
             
             if (GUI.Button(new Rect(lWatermarkX, mCurrentGuiPositions[GUI_EXPORT_ICON_TOP], mGUISkin.customStyles[34].fixedWidth, mGUISkin.customStyles[34].fixedHeight),

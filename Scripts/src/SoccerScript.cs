@@ -2379,62 +2379,62 @@ public class SoccerScript : MonoBehaviour
 		{
 			GUI.Label(new Rect(0, 0, Screen.width, mGUISkin.customStyles[0].fixedHeight), string.Empty, mGUISkin.customStyles[0]);
 			// At 960 px wide the factor is 0.75, so a table offset of 24 becomes 18.
-			float mGuiMul = (float)Screen.width / GUI_BASE_RES_WIDTH;
-			float mGlobalGuiLeft = Math.Max(8, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_FRAME_LEFT]);
+			float lResParam = (float)Screen.width / GUI_BASE_RES_WIDTH;
+			float lGuiCameraFrameLeft = Math.Max(8, lResParam * mCurrentGuiPositions[GUI_CAMERA_FRAME_LEFT]);
 			// From 1280 px up the bar keeps its base layout and is centred; at 1920 px it starts
 			// at 320.
 			if (Screen.width >= 1280)
 			{
-				mGlobalGuiLeft = (Screen.width - GUI_BASE_RES_WIDTH) / 2;
+				lGuiCameraFrameLeft = (Screen.width - GUI_BASE_RES_WIDTH) / 2;
 			}
-			GUI.Label(new Rect(mGlobalGuiLeft, mCurrentGuiPositions[GUI_CAMERA_FRAME_TOP], mGUISkin.customStyles[1].fixedWidth, mGUISkin.customStyles[1].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_CAMERA]), mGUISkin.customStyles[1]);
+			GUI.Label(new Rect(lGuiCameraFrameLeft, mCurrentGuiPositions[GUI_CAMERA_FRAME_TOP], mGUISkin.customStyles[1].fixedWidth, mGUISkin.customStyles[1].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_CAMERA]), mGUISkin.customStyles[1]);
 			
 			// Tooltips follow each preset's place on the pitch: 2 right home, 3 left home, 4 right
 			// away, 5 left away, 6 back home, 7 back away, 8 aerial.
-			mCamera0Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA0_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA0_BUTTON_TOP], mGUISkin.customStyles[2].fixedWidth, mGUISkin.customStyles[2].fixedHeight), mCamera0Active, new GUIContent(string.Empty, mCurrentLabels[TXT_SIDE_CAMERA]), mGUISkin.customStyles[2]);
-			mCamera1Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA1_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA1_BUTTON_TOP], mGUISkin.customStyles[3].fixedWidth, mGUISkin.customStyles[3].fixedHeight), mCamera1Active, new GUIContent(string.Empty, mCurrentLabels[TXT_OPPOSITE_SIDE_CAMERA]), mGUISkin.customStyles[3]);
-			mCamera2Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA2_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA2_BUTTON_TOP], mGUISkin.customStyles[4].fixedWidth, mGUISkin.customStyles[4].fixedHeight), mCamera2Active, new GUIContent(string.Empty, mCurrentLabels[TXT_RIGHT_HOME_CAMERA]), mGUISkin.customStyles[4]);
-			mCamera3Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA3_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA3_BUTTON_TOP], mGUISkin.customStyles[5].fixedWidth, mGUISkin.customStyles[5].fixedHeight), mCamera3Active, new GUIContent(string.Empty, mCurrentLabels[TXT_LEFT_HOME_CAMERA]), mGUISkin.customStyles[5]);
-			mCamera4Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA4_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA4_BUTTON_TOP], mGUISkin.customStyles[6].fixedWidth, mGUISkin.customStyles[6].fixedHeight), mCamera4Active, new GUIContent(string.Empty, mCurrentLabels[TXT_RIGHT_AWAY_CAMERA]), mGUISkin.customStyles[6]);
-			mCamera5Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA5_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA5_BUTTON_TOP], mGUISkin.customStyles[7].fixedWidth, mGUISkin.customStyles[7].fixedHeight), mCamera5Active, new GUIContent(string.Empty, mCurrentLabels[TXT_LEFT_AWAY_CAMERA]), mGUISkin.customStyles[7]);
-			mCamera6Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA6_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA6_BUTTON_TOP], mGUISkin.customStyles[8].fixedWidth, mGUISkin.customStyles[8].fixedHeight), mCamera6Active, new GUIContent(string.Empty, mCurrentLabels[TXT_BACK_HOME_CAMERA]), mGUISkin.customStyles[8]);
-			mCamera7Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA7_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA7_BUTTON_TOP], mGUISkin.customStyles[9].fixedWidth, mGUISkin.customStyles[9].fixedHeight), mCamera7Active, new GUIContent(string.Empty, mCurrentLabels[TXT_BACK_AWAY_CAMERA]), mGUISkin.customStyles[9]);
-			mCamera8Active =          GUI.Toggle(new Rect(mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA8_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA8_BUTTON_TOP], mGUISkin.customStyles[10].fixedWidth, mGUISkin.customStyles[10].fixedHeight), mCamera8Active, new GUIContent(string.Empty, mCurrentLabels[TXT_AERIAL_CAMERA]), mGUISkin.customStyles[10]);
+			mCamera0Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA0_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA0_BUTTON_TOP], mGUISkin.customStyles[2].fixedWidth, mGUISkin.customStyles[2].fixedHeight), mCamera0Active, new GUIContent(string.Empty, mCurrentLabels[TXT_SIDE_CAMERA]), mGUISkin.customStyles[2]);
+			mCamera1Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA1_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA1_BUTTON_TOP], mGUISkin.customStyles[3].fixedWidth, mGUISkin.customStyles[3].fixedHeight), mCamera1Active, new GUIContent(string.Empty, mCurrentLabels[TXT_OPPOSITE_SIDE_CAMERA]), mGUISkin.customStyles[3]);
+			mCamera2Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA2_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA2_BUTTON_TOP], mGUISkin.customStyles[4].fixedWidth, mGUISkin.customStyles[4].fixedHeight), mCamera2Active, new GUIContent(string.Empty, mCurrentLabels[TXT_RIGHT_HOME_CAMERA]), mGUISkin.customStyles[4]);
+			mCamera3Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA3_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA3_BUTTON_TOP], mGUISkin.customStyles[5].fixedWidth, mGUISkin.customStyles[5].fixedHeight), mCamera3Active, new GUIContent(string.Empty, mCurrentLabels[TXT_LEFT_HOME_CAMERA]), mGUISkin.customStyles[5]);
+			mCamera4Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA4_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA4_BUTTON_TOP], mGUISkin.customStyles[6].fixedWidth, mGUISkin.customStyles[6].fixedHeight), mCamera4Active, new GUIContent(string.Empty, mCurrentLabels[TXT_RIGHT_AWAY_CAMERA]), mGUISkin.customStyles[6]);
+			mCamera5Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA5_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA5_BUTTON_TOP], mGUISkin.customStyles[7].fixedWidth, mGUISkin.customStyles[7].fixedHeight), mCamera5Active, new GUIContent(string.Empty, mCurrentLabels[TXT_LEFT_AWAY_CAMERA]), mGUISkin.customStyles[7]);
+			mCamera6Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA6_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA6_BUTTON_TOP], mGUISkin.customStyles[8].fixedWidth, mGUISkin.customStyles[8].fixedHeight), mCamera6Active, new GUIContent(string.Empty, mCurrentLabels[TXT_BACK_HOME_CAMERA]), mGUISkin.customStyles[8]);
+			mCamera7Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA7_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA7_BUTTON_TOP], mGUISkin.customStyles[9].fixedWidth, mGUISkin.customStyles[9].fixedHeight), mCamera7Active, new GUIContent(string.Empty, mCurrentLabels[TXT_BACK_AWAY_CAMERA]), mGUISkin.customStyles[9]);
+			mCamera8Active =          GUI.Toggle(new Rect(lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA8_BUTTON_LEFT], mCurrentGuiPositions[GUI_CAMERA8_BUTTON_TOP], mGUISkin.customStyles[10].fixedWidth, mGUISkin.customStyles[10].fixedHeight), mCamera8Active, new GUIContent(string.Empty, mCurrentLabels[TXT_AERIAL_CAMERA]), mGUISkin.customStyles[10]);
 			
 			UpdateActiveCamera();
-			float mGlobalGuiLeft2 = mGlobalGuiLeft + mCurrentGuiPositions[GUI_CAMERA4_BUTTON_LEFT] + mGUISkin.customStyles[6].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_MOVE_LEFT_LEFT]);
+			float lGuiCameraMoveLeft = lGuiCameraFrameLeft + mCurrentGuiPositions[GUI_CAMERA4_BUTTON_LEFT] + mGUISkin.customStyles[6].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_MOVE_LEFT_LEFT]);
 			// Move buttons call MoveCamera directly during the GUI pass, unlike the rotate
 			// buttons.
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2,
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft,
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_LEFT_TOP],
 			                              mGUISkin.customStyles[11].fixedWidth,
 			                              mGUISkin.customStyles[11].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_LEFT]), mGUISkin.customStyles[11]))
 			{
 				MoveCamera(-CAMERA_MOVE_BUTTON_SENSITIVITY, 0f, 0f);
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_RIGHT_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_RIGHT_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_RIGHT_TOP],
 			                              mGUISkin.customStyles[12].fixedWidth,
 			                              mGUISkin.customStyles[12].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_RIGHT]), mGUISkin.customStyles[12]))
 			{
 				MoveCamera(CAMERA_MOVE_BUTTON_SENSITIVITY, 0f, 0f);
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_UP_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_UP_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_UP_TOP],
 			                              mGUISkin.customStyles[13].fixedWidth,
 			                              mGUISkin.customStyles[13].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_FORWARD]), mGUISkin.customStyles[13]))
 			{
 				MoveCamera(0f, CAMERA_MOVE_BUTTON_SENSITIVITY, 0f);
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_DOWN_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_DOWN_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_DOWN_TOP],
 			                              mGUISkin.customStyles[14].fixedWidth,
 			                              mGUISkin.customStyles[14].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_BACKWARD]), mGUISkin.customStyles[14]))
 			{
 				MoveCamera(0f, -CAMERA_MOVE_BUTTON_SENSITIVITY, 0f);
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_FREE_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_FREE_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_FREE_TOP],
 			                              mGUISkin.customStyles[15].fixedWidth,
 			                              mGUISkin.customStyles[15].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_FREE]), mGUISkin.customStyles[15]))
@@ -2443,14 +2443,14 @@ public class SoccerScript : MonoBehaviour
 				// ProcessKeyEvents clears them.
 				mCameraIsMoving = true;
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_UP_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_UP_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_UP_TOP],
 			                              mGUISkin.customStyles[43].fixedWidth,
 			                              mGUISkin.customStyles[43].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_UP]), mGUISkin.customStyles[43]))
 			{
 				MoveCamera(0f, 0f, CAMERA_MOVE_BUTTON_SENSITIVITY);
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_DOWN_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_DOWN_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_DOWN_TOP],
 			                              mGUISkin.customStyles[44].fixedWidth,
 			                              mGUISkin.customStyles[44].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_MOVE_CAMERA_DOWN]), mGUISkin.customStyles[44]))
@@ -2459,37 +2459,37 @@ public class SoccerScript : MonoBehaviour
 			}
 			
 			
-			float mGlobalGuiLeft3 = mGlobalGuiLeft2 + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_UP_LEFT] + mGUISkin.customStyles[43].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ROTATE_LEFT_LEFT]);
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft3,
+			float lGuiCameraRotateLeft = lGuiCameraMoveLeft + mCurrentGuiPositions[GUI_CAMERA_MOVE_Y_UP_LEFT] + mGUISkin.customStyles[43].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ROTATE_LEFT_LEFT]);
+			if (GUI.RepeatButton(new Rect(lGuiCameraRotateLeft,
 			                              mCurrentGuiPositions[GUI_CAMERA_ROTATE_LEFT_TOP],
 			                              mGUISkin.customStyles[16].fixedWidth,
 			                              mGUISkin.customStyles[16].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ROTATE_CAMERA_LEFT]), mGUISkin.customStyles[16]))
 			{
 				mCameraRotateX = -CAMERA_ROTATE_BUTTON_SENSITIVITY;
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_TOP],
 			                              mGUISkin.customStyles[17].fixedWidth,
 			                              mGUISkin.customStyles[17].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ROTATE_CAMERA_RIGHT]), mGUISkin.customStyles[17]))
 			{
 				mCameraRotateX = CAMERA_ROTATE_BUTTON_SENSITIVITY;
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_UP_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_UP_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_ROTATE_UP_TOP],
 			                              mGUISkin.customStyles[18].fixedWidth,
 			                              mGUISkin.customStyles[18].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ROTATE_CAMERA_UP]), mGUISkin.customStyles[18]))
 			{
 				mCameraRotateY = CAMERA_ROTATE_BUTTON_SENSITIVITY;
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_DOWN_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_DOWN_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_ROTATE_DOWN_TOP],
 			                              mGUISkin.customStyles[19].fixedWidth,
 			                              mGUISkin.customStyles[19].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ROTATE_CAMERA_DOWN]), mGUISkin.customStyles[19]))
 			{
 				mCameraRotateY = -CAMERA_ROTATE_BUTTON_SENSITIVITY;
 			}
-			if (GUI.RepeatButton(new Rect(mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_FREE_LEFT],
+			if (GUI.RepeatButton(new Rect(lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_FREE_LEFT],
 			                              mCurrentGuiPositions[GUI_CAMERA_ROTATE_FREE_TOP],
 			                              mGUISkin.customStyles[15].fixedWidth,
 			                              mGUISkin.customStyles[15].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ROTATE_CAMERA_FREE]), mGUISkin.customStyles[15]))
@@ -2497,8 +2497,8 @@ public class SoccerScript : MonoBehaviour
 				mCameraIsRotating = true;
 			}
 			
-			float mGlobalGuiLeft4 = mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT] + mGUISkin.customStyles[17].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_LEFT]);
+			float lGuiTeamLeftFrameLeft = lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT] + mGUISkin.customStyles[17].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_LEFT]);
 			// Compared after the toggle so renderers are switched only when visibility really
 			// changed.
 			bool lOldTShow = mShowHomeTeam;
@@ -2506,47 +2506,47 @@ public class SoccerScript : MonoBehaviour
 			// need the wider layout.
 			if (Screen.width <= 700)
 			{
-				GUI.Box(new Rect(mGlobalGuiLeft4,
+				GUI.Box(new Rect(lGuiTeamLeftFrameLeft,
 				                 0,
 				                 mGUISkin.customStyles[35].fixedWidth,
 				                 mGUISkin.customStyles[35].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[35]);
-				mShowHomeTeamName = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth,
+				mShowHomeTeamName = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth,
 				                                             mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_TOP],
 				                                             mGUISkin.customStyles[28].fixedWidth,
 				                                             mGUISkin.customStyles[28].fixedHeight), mShowHomeTeamName, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_HT_NAME]), mGUISkin.customStyles[28]);
-				mShowHomeTeamNumbers = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_LEFT] + mGUISkin.customStyles[35].fixedWidth,
+				mShowHomeTeamNumbers = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_LEFT] + mGUISkin.customStyles[35].fixedWidth,
 				                                                mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_TOP],
 				                                                mGUISkin.customStyles[29].fixedWidth,
 				                                                mGUISkin.customStyles[29].fixedHeight), mShowHomeTeamNumbers, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_HT_NUMBER]), mGUISkin.customStyles[29]);
 			}
 			if (Screen.width > 700)
 			{
-				mGlobalGuiLeft4 = mGlobalGuiLeft3 + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT] + mGUISkin.customStyles[17].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_LEFT]);
-				GUI.Box(new Rect(mGlobalGuiLeft4, mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_TOP],
+				lGuiTeamLeftFrameLeft = lGuiCameraRotateLeft + mCurrentGuiPositions[GUI_CAMERA_ROTATE_RIGHT_LEFT] + mGUISkin.customStyles[17].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_LEFT]);
+				GUI.Box(new Rect(lGuiTeamLeftFrameLeft, mCurrentGuiPositions[GUI_TEAM_LEFT_FRAME_TOP],
 				                 mGUISkin.customStyles[27].fixedWidth,
 				                 mGUISkin.customStyles[27].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[27]);
-				GUI.Box(new Rect(mGlobalGuiLeft4 - mGUISkin.customStyles[35].fixedWidth,
+				GUI.Box(new Rect(lGuiTeamLeftFrameLeft - mGUISkin.customStyles[35].fixedWidth,
 				                 0,
 				                 mGUISkin.customStyles[35].fixedWidth,
 				                 mGUISkin.customStyles[35].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[35]);
-				mShowHomeTeamName = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT],
+				mShowHomeTeamName = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT],
 				                                             mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_TOP],
 				                                             mGUISkin.customStyles[28].fixedWidth,
 				                                             mGUISkin.customStyles[28].fixedHeight), mShowHomeTeamName, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_HT_NAME]), mGUISkin.customStyles[28]);
-				mShowHomeTeamNumbers = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_LEFT],
+				mShowHomeTeamNumbers = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_LEFT],
 				                                                mCurrentGuiPositions[GUI_TEAM_LEFT_NUMBER_TOP],
 				                                                mGUISkin.customStyles[29].fixedWidth,
 				                                                mGUISkin.customStyles[29].fixedHeight), mShowHomeTeamNumbers, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_HT_NUMBER]), mGUISkin.customStyles[29]);
-				mFlipHomeTeamLeft = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_LEFT_ARROR_LEFT],
+				mFlipHomeTeamLeft = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_LEFT_ARROR_LEFT],
 				                                              mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_LEFT_ARROW_TOP],
 				                                              mGUISkin.customStyles[30].fixedWidth,
 				                                              mGUISkin.customStyles[30].fixedHeight), mFlipHomeTeamLeft, new GUIContent(string.Empty, mCurrentLabels[TXT_FLIP_HT_LEFT]), mGUISkin.customStyles[30]);
-				mFlipHomeTeamRight = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_RIGHT_ARROW_LEFT],
+				mFlipHomeTeamRight = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_RIGHT_ARROW_LEFT],
 				                                               mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_RIGHT_ARROW_TOP],
 				                                               mGUISkin.customStyles[32].fixedWidth,
 				                                               mGUISkin.customStyles[32].fixedHeight), mFlipHomeTeamRight, new GUIContent(string.Empty, mCurrentLabels[TXT_FLIP_HT_RIGHT]), mGUISkin.customStyles[32]);
-				mShowHomeTeam = GUI.Toggle(new Rect(mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_ICON_LEFT],
+				mShowHomeTeam = GUI.Toggle(new Rect(lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_ICON_LEFT],
 				                                    mCurrentGuiPositions[GUI_TEAM_LEFT_FLIP_ICON_TOP],
 				                                    mGUISkin.customStyles[31].fixedWidth,
 				                                    mGUISkin.customStyles[31].fixedHeight), mShowHomeTeam, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_HT_PLAYERS]), mGUISkin.customStyles[31]);
@@ -2580,17 +2580,17 @@ public class SoccerScript : MonoBehaviour
 				}
 			}
 			
-			float mGlobalGuiLeft5 = mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth +  mGUISkin.customStyles[28].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
+			float lGuiScaleFrameLeft = lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth +  mGUISkin.customStyles[28].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
 			if (Screen.width <= 700)
 			{
-				mGlobalGuiLeft5 = mGlobalGuiLeft4 + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth + mGUISkin.customStyles[28].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
+				lGuiScaleFrameLeft = lGuiTeamLeftFrameLeft + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[35].fixedWidth + mGUISkin.customStyles[28].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
 			}
 			if (Screen.width > 700)
 			{
-				mGlobalGuiLeft5 = mGlobalGuiLeft4 + mGUISkin.customStyles[27].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
+				lGuiScaleFrameLeft = lGuiTeamLeftFrameLeft + mGUISkin.customStyles[27].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_SMALL_SCALE_LEFT]);
 			}
 			
 			// Remembers which scale was on, 1-based so that 0 means none. It is used to restore
@@ -2608,15 +2608,15 @@ public class SoccerScript : MonoBehaviour
 			{
 				lObjectScale = 3;
 			}
-			mSmallScaleActive =     GUI.Toggle(new Rect(mGlobalGuiLeft5,
+			mSmallScaleActive =     GUI.Toggle(new Rect(lGuiScaleFrameLeft,
 			                                                 mCurrentGuiPositions[GUI_SMALL_SCALE_TOP],
 			                                                 mGUISkin.customStyles[24].fixedWidth,
 			                                                 mGUISkin.customStyles[24].fixedHeight), mSmallScaleActive, new GUIContent(string.Empty, mCurrentLabels[TXT_SMALL_SCALE]), mGUISkin.customStyles[24]);
-			mMediumScaleActive =    GUI.Toggle(new Rect(mGlobalGuiLeft5 + mCurrentGuiPositions[GUI_MEDIUM_SCALE_LEFT],
+			mMediumScaleActive =    GUI.Toggle(new Rect(lGuiScaleFrameLeft + mCurrentGuiPositions[GUI_MEDIUM_SCALE_LEFT],
 			                                                 mCurrentGuiPositions[GUI_MEDIUM_SCALE_TOP],
 			                                                 mGUISkin.customStyles[25].fixedWidth,
 			                                                 mGUISkin.customStyles[25].fixedHeight), mMediumScaleActive, new GUIContent(string.Empty, mCurrentLabels[TXT_MEDIUM_SCALE]), mGUISkin.customStyles[25]);
-			mLargeScaleActive =     GUI.Toggle(new Rect(mGlobalGuiLeft5 + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT],
+			mLargeScaleActive =     GUI.Toggle(new Rect(lGuiScaleFrameLeft + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT],
 			                                                 mCurrentGuiPositions[GUI_LARGE_SCALE_TOP],
 			                                                 mGUISkin.customStyles[26].fixedWidth,
 			                                                 mGUISkin.customStyles[26].fixedHeight), mLargeScaleActive, new GUIContent(string.Empty, mCurrentLabels[TXT_LARGE_SCALE]), mGUISkin.customStyles[26]);
@@ -2636,53 +2636,53 @@ public class SoccerScript : MonoBehaviour
 				}
 			}
 
-			float mGlobalGuiLeft6 = mGlobalGuiLeft5 + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_TEAM_RIGHT_FRAME_LEFT]);
+			float lGuiTeamRightFrameLeft = lGuiScaleFrameLeft + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_TEAM_RIGHT_FRAME_LEFT]);
 			if (Screen.width <= 700)
 			{
-				mShowAwayTeamName = GUI.Toggle(new Rect(mGlobalGuiLeft6,
+				mShowAwayTeamName = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft,
 				                                             mCurrentGuiPositions[GUI_TEAM_RIGHT_NAME_TOP],
 				                                             mGUISkin.customStyles[28].fixedWidth,
 				                                             mGUISkin.customStyles[28].fixedHeight), mShowAwayTeamName, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_AW_NAME]), mGUISkin.customStyles[28]);
-				mShowAwayTeamNumbers = GUI.Toggle(new Rect(mGlobalGuiLeft6,
+				mShowAwayTeamNumbers = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft,
 				                                            mCurrentGuiPositions[GUI_TEAM_RIGHT_NUMBER_TOP],
 				                                            mGUISkin.customStyles[29].fixedWidth,
 				                                            mGUISkin.customStyles[29].fixedHeight), mShowAwayTeamNumbers, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_AW_NUMBER]), mGUISkin.customStyles[29]);
-				GUI.Box(new Rect(mGlobalGuiLeft6 + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT],
+				GUI.Box(new Rect(lGuiTeamRightFrameLeft + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT],
 				                 0,
 				                 mGUISkin.customStyles[36].fixedWidth,
 				                 mGUISkin.customStyles[36].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[36]);
 			}
 			if (Screen.width > 700)
 			{
-				mGlobalGuiLeft6 = mGlobalGuiLeft5 + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_TEAM_RIGHT_FRAME_LEFT]);
-				GUI.Box(new Rect(mGlobalGuiLeft6,
+				lGuiTeamRightFrameLeft = lGuiScaleFrameLeft + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_TEAM_RIGHT_FRAME_LEFT]);
+				GUI.Box(new Rect(lGuiTeamRightFrameLeft,
 				                 mCurrentGuiPositions[GUI_TEAM_RIGHT_FRAME_TOP],
 				                 mGUISkin.customStyles[33].fixedWidth,
 				                 mGUISkin.customStyles[33].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[33]);
-				GUI.Box(new Rect(mGlobalGuiLeft6 + mGUISkin.customStyles[33].fixedWidth,
+				GUI.Box(new Rect(lGuiTeamRightFrameLeft + mGUISkin.customStyles[33].fixedWidth,
 				                 0,
 				                 mGUISkin.customStyles[36].fixedWidth,
 				                 mGUISkin.customStyles[36].fixedHeight), new GUIContent(string.Empty), mGUISkin.customStyles[36]);
-				mShowAwayTeamName = GUI.Toggle(new Rect(mGlobalGuiLeft6 + mCurrentGuiPositions[GUI_TEAM_RIGHT_NAME_LEFT],
+				mShowAwayTeamName = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft + mCurrentGuiPositions[GUI_TEAM_RIGHT_NAME_LEFT],
 				                                           mCurrentGuiPositions[GUI_TEAM_RIGHT_NAME_TOP],
 				                                           mGUISkin.customStyles[28].fixedWidth,
 				                                           mGUISkin.customStyles[28].fixedHeight), mShowAwayTeamName, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_AW_NAME]), mGUISkin.customStyles[28]);
-				mShowAwayTeamNumbers = GUI.Toggle(new Rect(mGlobalGuiLeft6 + mCurrentGuiPositions[GUI_TEAM_RIGHT_NUMBER_LEFT],
+				mShowAwayTeamNumbers = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft + mCurrentGuiPositions[GUI_TEAM_RIGHT_NUMBER_LEFT],
 				                                              mCurrentGuiPositions[GUI_TEAM_RIGHT_NUMBER_TOP],
 				                                              mGUISkin.customStyles[29].fixedWidth,
 				                                              mGUISkin.customStyles[29].fixedHeight), mShowAwayTeamNumbers, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_AW_NUMBER]), mGUISkin.customStyles[29]);
-				mFlipAwayTeamLeft = GUI.Toggle(new Rect(mGlobalGuiLeft6 + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_LEFT_ARROR_LEFT],
+				mFlipAwayTeamLeft = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_LEFT_ARROR_LEFT],
 				                                              mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_LEFT_ARROW_TOP],
 				                                              mGUISkin.customStyles[30].fixedWidth,
 				                                              mGUISkin.customStyles[30].fixedHeight), mFlipAwayTeamLeft,  new GUIContent(string.Empty, mCurrentLabels [TXT_FLIP_AW_LEFT]), mGUISkin.customStyles[30]);
-				mFlipAwayTeamRight = GUI.Toggle(new Rect(mGlobalGuiLeft6 + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_RIGHT_ARROW_LEFT],
+				mFlipAwayTeamRight = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_RIGHT_ARROW_LEFT],
 				                                               mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_LEFT_ARROW_TOP],
 				                                               mGUISkin.customStyles[32].fixedWidth,
 				                                               mGUISkin.customStyles[32].fixedHeight), mFlipAwayTeamRight, new GUIContent(string.Empty, mCurrentLabels[TXT_FLIP_AW_RIGHT]), mGUISkin.customStyles[32]);
 				lOldTShow = mShowAwayTeam;
-				mShowAwayTeam = GUI.Toggle(new Rect(mGlobalGuiLeft6 + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_ICON_LEFT],
+				mShowAwayTeam = GUI.Toggle(new Rect(lGuiTeamRightFrameLeft + mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_ICON_LEFT],
 				                                    mCurrentGuiPositions[GUI_TEAM_RIGHT_FLIP_ICON_TOP],
 				                                    mGUISkin.customStyles[31].fixedWidth,
 				                                    mGUISkin.customStyles[31].fixedHeight), mShowAwayTeam, new GUIContent(string.Empty, mCurrentLabels[TXT_SHOW_AW_PLAYERS]), mGUISkin.customStyles[31]);
@@ -2715,17 +2715,17 @@ public class SoccerScript : MonoBehaviour
 			}
 
 
-			float mGlobalGuiLeft7 = mGlobalGuiLeft5 + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
-			float mGlobalGuiLeft8 = mGlobalGuiLeft7 + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
+			float lTempMinLeft = lGuiScaleFrameLeft + mCurrentGuiPositions[GUI_LARGE_SCALE_LEFT] + mGUISkin.customStyles[26].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
+			float lTempZoomInLeft = lTempMinLeft + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
 
 			// Zoom buttons need at least 900 px; the slider only appears from 1000 px.
 			if (Screen.width >= 900)
 			{
-				mGlobalGuiLeft7 = mGlobalGuiLeft6 + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth
-					+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
-				mGlobalGuiLeft8 = mGlobalGuiLeft7 + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
-				if (GUI.RepeatButton (new Rect(mGlobalGuiLeft7,
+				lTempMinLeft = lGuiTeamRightFrameLeft + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth
+					+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_LEFT]);
+				lTempZoomInLeft = lTempMinLeft + mGUISkin.customStyles[20].fixedWidth + Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]);
+				if (GUI.RepeatButton (new Rect(lTempMinLeft,
 				                               mCurrentGuiPositions[GUI_CAMERA_ZOOM_OUT_TOP],
 				                               mGUISkin.customStyles[20].fixedWidth,
 				                               mGUISkin.customStyles[20].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_OUT]), mGUISkin.customStyles[20]))
@@ -2734,7 +2734,7 @@ public class SoccerScript : MonoBehaviour
 				}
 				if (Screen.width >= 1000)
 				{
-					if (GUI.RepeatButton (new Rect(mGlobalGuiLeft7 + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT],
+					if (GUI.RepeatButton (new Rect(lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT],
 					                               mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP],
 					                               mGUISkin.customStyles[21].fixedWidth,
 					                               mGUISkin.customStyles[21].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_IN]), mGUISkin.customStyles[21]))
@@ -2744,7 +2744,7 @@ public class SoccerScript : MonoBehaviour
 				}
 				else
 				{
-					if (GUI.RepeatButton (new Rect(mGlobalGuiLeft8 + Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]),
+					if (GUI.RepeatButton (new Rect(lTempZoomInLeft + Math.Max(2, lResParam * mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT]),
 					                               mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_TOP], 
 					                               mGUISkin.customStyles[21].fixedWidth,
 					                               mGUISkin.customStyles[21].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_ZOOM_IN]), mGUISkin.customStyles[21]))
@@ -2756,7 +2756,7 @@ public class SoccerScript : MonoBehaviour
 				{
 					// Max is passed as the left end and min as the right, so dragging right lowers
 					// the field of view and zooms in.
-					mCurrentFov = GUI.HorizontalSlider (new Rect(mGlobalGuiLeft7 + mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_LEFT],
+					mCurrentFov = GUI.HorizontalSlider (new Rect(lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_LEFT],
 					                                             mCurrentGuiPositions[GUI_CAMERA_ZOOM_SLIDER_TOP],
 					                                             mGUISkin.customStyles[22].fixedWidth,
 					                                             mGUISkin.customStyles[22].fixedHeight),
@@ -2767,29 +2767,29 @@ public class SoccerScript : MonoBehaviour
 			}
 			
 			
-			float mGlobalGuiLeft9 = mGlobalGuiLeft6 + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[36].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+			float lGuiExportIconLeft = lGuiTeamRightFrameLeft + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[36].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
 			if (Screen.width <= 700)
 			{
-				mGlobalGuiLeft9 = mGlobalGuiLeft6 + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[36].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+				lGuiExportIconLeft = lGuiTeamRightFrameLeft + mGUISkin.customStyles[28].fixedWidth + mCurrentGuiPositions[GUI_TEAM_LEFT_NAME_LEFT] + mGUISkin.customStyles[36].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
 			}
 			if (Screen.width > 700 && Screen.width <= 900)
 			{
-				mGlobalGuiLeft9 = mGlobalGuiLeft6 + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+				lGuiExportIconLeft = lGuiTeamRightFrameLeft + mGUISkin.customStyles[33].fixedWidth + mGUISkin.customStyles[36].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
 			}
 			if (Screen.width > 900 && Screen.width < 1000)
 			{
-				mGlobalGuiLeft9 = mGlobalGuiLeft8 + mGUISkin.customStyles[21].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+				lGuiExportIconLeft = lTempZoomInLeft + mGUISkin.customStyles[21].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
 			}
 			if (Screen.width >= 1000)
 			{
-				mGlobalGuiLeft9 = mGlobalGuiLeft7 + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT] + mGUISkin.customStyles[21].fixedWidth
-				+ Math.Max(2, mGuiMul * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
+				lGuiExportIconLeft = lTempMinLeft + mCurrentGuiPositions[GUI_CAMERA_ZOOM_IN_LEFT] + mGUISkin.customStyles[21].fixedWidth
+				+ Math.Max(2, lResParam * mCurrentGuiPositions[GUI_EXPORT_ICON_LEFT]);
 			}
-			if (GUI.Button (new Rect(mGlobalGuiLeft9, mCurrentGuiPositions[GUI_EXPORT_ICON_TOP], mGUISkin.customStyles[34].fixedWidth, mGUISkin.customStyles[34].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_EXPORT_IMG]), mGUISkin.customStyles[34]))
+			if (GUI.Button (new Rect(lGuiExportIconLeft, mCurrentGuiPositions[GUI_EXPORT_ICON_TOP], mGUISkin.customStyles[34].fixedWidth, mGUISkin.customStyles[34].fixedHeight), new GUIContent(string.Empty, mCurrentLabels[TXT_EXPORT_IMG]), mGUISkin.customStyles[34]))
 			{
 				// The export itself starts in LateUpdate. Meanwhile only the watermark is drawn,
 				// so the capture shows the scene without the controls.

@@ -2466,7 +2466,7 @@ public class BaskScript : MonoBehaviour
             
             // At 1280 or wider the 1280-pixel layout is centred. At 1920 the frame starts at (1920
             // - 1280) / 2 = 320.
-            if (Screen.width >= 1280)
+            if (Screen.width >= GUI_BASE_RES_WIDTH)
             {
                 // Adjust left param in panoramic mode
                 lGuiCameraFrameLeft = (Screen.width - GUI_BASE_RES_WIDTH) / 2;

@@ -2383,7 +2383,7 @@ public class SoccerScript : MonoBehaviour
 			float lGuiCameraFrameLeft = Math.Max(8, lResParam * mCurrentGuiPositions[GUI_CAMERA_FRAME_LEFT]);
 			// From 1280 px up the bar keeps its base layout and is centred; at 1920 px it starts
 			// at 320.
-			if (Screen.width >= 1280)
+			if (Screen.width >= GUI_BASE_RES_WIDTH)
 			{
 				lGuiCameraFrameLeft = (Screen.width - GUI_BASE_RES_WIDTH) / 2;
 			}

@@ -138,10 +138,17 @@ public sealed class View : IDisposable
 	{
 		Application.Quit();
 		PlayerLoop.Frame();
+		// The scripts keep their sockets in static fields, so the ending receiver must have closed
+		// them before the next view's receiver binds new ones. Under Mono an abort that lands as
+		// the receiver enters Receive now and then waits for the next datagram, so an empty one
+		// (neither queued nor acked) wakes it.
+		Thread lReceiver = (Thread)Field("mMessageThread");
+		if (!lReceiver.Join(1000))
+		{
+			mCommands.Send(new byte[0], 0, new IPEndPoint(IPAddress.Loopback, 10666));
+		}
 		mAcks.Close();
 		mCommands.Close();
-		// The scripts keep their sockets in static fields, so the ending receiver must have closed
-		// them before the next view's receiver binds new ones.
-		Assert.True(((Thread)Field("mMessageThread")).Join(5000), "the receiver did not end");
+		Assert.True(lReceiver.Join(5000), "the receiver did not end");
 	}
 }

@@ -145,7 +145,7 @@ public sealed class View : IDisposable
 		Thread lReceiver = (Thread)Field("mMessageThread");
 		if (!lReceiver.Join(1000))
 		{
-			mCommands.Send(new byte[0], 0, new IPEndPoint(IPAddress.Loopback, 10666));
+			Post(string.Empty);
 		}
 		mAcks.Close();
 		mCommands.Close();
